@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DashPowerUp : MonoBehaviour
+{
+    public AudioClip aClip;
+    private string description = "Dash forward and do damage as you pass through enemies.";
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        
+        if (other.gameObject.tag == "Player")
+        {
+
+            // Shows the picked-up skill's sprite on the special icon at 70% opacity.
+            GameObject skillIcon = GameObject.Find("SpecialIcon");
+            skillIcon.GetComponent<Image>().sprite = GetComponentInChildren<SpriteRenderer>().sprite;
+            Color c = skillIcon.GetComponent<Image>().color;
+            c.a = 0.7f;
+            skillIcon.GetComponent<Image>().color = c;
+            PlayerAttack pa = other.GetComponent<PlayerAttack>();
+
+            // The old special component is removed before adding Dash so the player holds only one
+            // special.
+            pa.RemoveSpecialAttack();
+            pa.specialAttack = other.gameObject.AddComponent<Dash>();
+
+            // Renderers are hidden rather than destroying now, so the AudioSource on this object
+            // can finish the pickup sound.
+            for (int i = 0; i < GetComponentsInChildren<Renderer>().Length; i++)
+            {
+                GetComponentsInChildren<Renderer>()[i].enabled = false;
+            }
+
+            // An empty pref means the explanation popup was never shown; it is shown once and the
+            // game is paused with timeScale 0.
+            if (PlayerPrefs.GetString("Dash") == "")
+            {
+                GameObject txtPopUp = FindObjectOfType<GameManager>().GetPopUpItem();
+                txtPopUp.SetActive(true);
+
+                if (PlayerPrefs.GetString("SystemLanguage").Equals("Portuguese"))
+                {
+                    GameObject.Find("txt_popup").GetComponent<Text>().text = "Habilidade";
+                    txtPopUp.GetComponentInChildren<Text>().text = "Avance e machuque seus inimigos ao passar por eles.";
+                }
+                else
+                {
+                    txtPopUp.GetComponentInChildren<Text>().text = description;
+                }
+
+
+                Time.timeScale = 0;
+                PlayerPrefs.SetString("Dash", "notFirstTime");
+            }
+
+            GetComponent<AudioSource>().PlayOneShot(aClip, 1.0f);
+            Destroy(this.gameObject, aClip.length);
+        }
+
+    }
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FireBlastPowerUp : MonoBehaviour
+{
+    public AudioClip aClip;
+    private string description = "Enemies around you will take damage.";
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+
+        if (other.gameObject.tag == "Player")
+        {
+            GameObject skillIcon = GameObject.Find("SpecialIcon");
+            skillIcon.GetComponent<Image>().sprite = GetComponentInChildren<SpriteRenderer>().sprite;
+            Color c = skillIcon.GetComponent<Image>().color;
+            c.a = 0.7f;
+            skillIcon.GetComponent<Image>().color = c;
+            PlayerAttack pa = other.GetComponent<PlayerAttack>();
+
+            // The old special component is removed before adding FireBlast so the player holds
+            // only one special.
+            pa.RemoveSpecialAttack();
+            pa.specialAttack = other.gameObject.AddComponent<FireBlast>();
+
+            // Renderers are hidden rather than destroying now, so the AudioSource on this object
+            // can finish the pickup sound.
+            for (int i = 0; i < GetComponentsInChildren<Renderer>().Length; i++)
+            {
+                GetComponentsInChildren<Renderer>()[i].enabled = false;
+            }
+
+            // An empty pref means the explanation popup was never shown; it is shown once and the
+            // game is paused with timeScale 0.
+            if (PlayerPrefs.GetString("Fireblast") == "")
+            {
+                GameObject txtPopUp = FindObjectOfType<GameManager>().GetPopUpItem();
+                txtPopUp.SetActive(true);
+
+                if (PlayerPrefs.GetString("SystemLanguage").Equals("Portuguese"))
+                {
+                    GameObject.Find("txt_popup").GetComponent<Text>().text = "Habilidade";
+                    txtPopUp.GetComponentInChildren<Text>().text = "Os inimigos ao seu redor tomam dano.";
+                }
+                else
+                {
+                    txtPopUp.GetComponentInChildren<Text>().text = description;
+                }
+                Time.timeScale = 0;
+                PlayerPrefs.SetString("Fireblast", "notFirstTime");
+            }
+            GetComponent<AudioSource>().PlayOneShot(aClip, 1.0f);
+            Destroy(this.gameObject, aClip.length);
+        }
+
+    }
+}
