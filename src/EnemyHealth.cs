@@ -43,7 +43,7 @@ public class EnemyHealth : MonoBehaviour
         healthBar.SetValue(currentHealth);
     }
 
-    public void TakeDamage(int amount) {
+    public void TakeDamage(float amount) {
         // The hurt sound plays, and a hidden enemy is revealed, even when the enemy is already
         // dead.
         aSource.PlayOneShot(soundHurt);
@@ -58,7 +58,7 @@ public class EnemyHealth : MonoBehaviour
             return;
         }
 
-        currentHealth -= amount;
+        currentHealth -= Mathf.RoundToInt(amount);
 
         // Health is clamped at 0 so the bar never shows a negative value.
         if (currentHealth < 0) {
