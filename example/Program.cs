@@ -26,6 +26,8 @@ public static class Host
         Time.timeScale = 1;
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
+        // The first frame loads MainMenu, the second starts it.
+        Engine.Frame(FRAME);
         Engine.Frame(FRAME);
     }
 

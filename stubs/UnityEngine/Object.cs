@@ -9,8 +9,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
         internal bool destroyed;
+
+        /// <summary>A component's is its object's.</summary>
+        public string name
+        {
+            get => this is Component c ? c.gameObject.name : objectName;
+            set { if (this is Component c) c.gameObject.name = value; else objectName = value; }
+        }
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static implicit operator bool(Object o) => Alive(o);
