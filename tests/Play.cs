@@ -36,7 +36,8 @@ static class Play
     public static string Text(string name) => Find(name).GetComponent<Text>().text;
     public static GameObject Player => Find("Player");
     public static Vector2 At(Component c) => c.transform.position;
-    public static EnemyHealth[] Enemies => Object.FindObjectsOfType<EnemyHealth>();
+    /// <summary>The living enemies: a dead one hides its health bar.</summary>
+    public static EnemyHealth[] Enemies => Object.FindObjectsOfType<EnemyHealth>().Where(e => e.GetComponentInChildren<Canvas>().enabled).ToArray();
     public static string Health(EnemyHealth enemy) => enemy.GetComponentInChildren<Text>().text;
 
     /// <summary>Holds the keys toward the target until the player is within reach of it.</summary>
@@ -63,5 +64,6 @@ static class Play
     public static void KillAll()
     {
         foreach (EnemyHealth enemy in Enemies) Fight(enemy);
+        Do("wait 1");
     }
 }
