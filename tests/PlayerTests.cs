@@ -113,3 +113,37 @@ public class PlayerTests
         Assert.Null(Find("EnergyPotion(Clone)"));
     }
 }
+
+public class DeathTests
+{
+    [Fact]
+    public void PlayerDiesAtZeroSeesTheStatsAndRevivesOnceWithFullHealth()
+    {
+        IntoGame();
+        EnemyHealth enemy = Enemies[0];
+        Fight(enemy);
+        WalkTo(At(Enemies[0]), 2f);
+        Do("wait 30");
+        Assert.Equal("0/100", Text("HealthText"));
+        Assert.Equal("Current Floor 1", Text("WaveText"));
+        Assert.Equal("Enemies Killed 1", Text("KilledText"));
+        Assert.Matches(@"^Time Played 0:[0-5]\d$", Text("TimeText"));
+        Assert.All(Object.FindObjectsOfType<EnemyMovement>(), m => Assert.False(m.awake));
+        Vector2 asleep = At(Enemies[0]);
+        Do("wait 1");
+        Assert.Equal(asleep, At(Enemies[0]));
+
+        Do("click AdButton", "wait 0.1");
+        Assert.Null(Find("GameOver"));
+        Assert.Equal("100/100", Text("HealthText"));
+        Assert.True(Player.GetComponent<PlayerHealth>().invincible);
+        Assert.False(Enemies[0].GetComponent<EnemyMovement>().awake);
+        Do("wait 1.5");
+        Assert.True(Enemies[0].GetComponent<EnemyMovement>().awake);
+        Do("wait 30");
+        Assert.Equal("0/100", Text("HealthText"));
+        Assert.NotNull(Find("GameOver"));
+        Assert.Null(Find("AdButton"));
+        Assert.Equal("no button named AdButton\n", Do("click AdButton").Replace("\r", ""));
+    }
+}
