@@ -61,11 +61,8 @@ namespace UnityEngine
             }
             Each("Update");
             foreach (Coroutine c in routines.ToList())
-            {
-                if (c.done || !routines.Contains(c)) continue;
-                if (c.frame < Time.frameCount && Time.now >= c.wakeAt - 1e-6) Resume(c);
-                if (c.done) routines.Remove(c);
-            }
+                if (!c.done && c.frame < Time.frameCount && Time.now >= c.wakeAt - 1e-6) Resume(c);
+            routines.RemoveAll(c => c.done);
             foreach (Invocation i in invokes.ToList())
                 while (invokes.Contains(i) && Time.now >= i.next - 1e-6)
                 {
@@ -139,6 +136,13 @@ namespace UnityEngine
             return all;
         }
 
+        /// <summary>A stopped coroutine never resumes, even within the frame that stops it.</summary>
+        internal static void StopRoutines(Predicate<Coroutine> which)
+        {
+            routines.ForEach(r => r.done |= which(r));
+            routines.RemoveAll(r => r.done);
+        }
+
         internal static void Doom(Object o, float t)
         {
             if (o) doomed.Add((o, Time.now + t));
@@ -151,7 +155,7 @@ namespace UnityEngine
             {
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
-                routines.RemoveAll(r => r.owner == c);
+                StopRoutines(r => r.owner == c);
                 invokes.RemoveAll(i => i.owner == c);
                 return;
             }
@@ -163,7 +167,7 @@ namespace UnityEngine
                 g.components.ForEach(x => x.destroyed = true);
                 objects.Remove(g);
             }
-            routines.RemoveAll(r => r.owner.destroyed);
+            StopRoutines(r => r.owner.destroyed);
             invokes.RemoveAll(i => i.owner.destroyed);
         }
 
@@ -171,7 +175,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             foreach (GameObject g in objects.ToList()) Kill(g);
-            routines.Clear();
+            StopRoutines(r => true);
             invokes.Clear();
             doomed.Clear();
         }

@@ -69,7 +69,7 @@ namespace UnityEngine
             if (active == value) return;
             active = value;
             if (value) Engine.AwakeAll(Engine.Tree(this));
-            else Engine.routines.RemoveAll(r => !r.owner.gameObject.activeInHierarchy);
+            else Engine.StopRoutines(r => !r.owner.gameObject.activeInHierarchy);
         }
 
         public Component AddComponent(Type type)
@@ -180,7 +180,7 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(c => c.routine == routine);
+        public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(c => c.routine == routine);
 
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, next = Time.now + time, rate = repeatRate });
