@@ -69,7 +69,7 @@ namespace UnityEngine
                     i.next += i.rate;
                     Call(i.owner, i.method);
                 }
-            foreach (Component c in Live<Component>().ToList()) c.Tick(Time.deltaTime, Time.unscaledDeltaTime);
+            foreach (Component c in Live<Component>()) c.Tick(Time.deltaTime, Time.unscaledDeltaTime);
             foreach (var d in doomed.Where(d => Time.now >= d.at - 1e-6).ToList())
             {
                 doomed.Remove(d);

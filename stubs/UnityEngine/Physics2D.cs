@@ -48,9 +48,11 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            if (ignore) ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-            else ignored.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+            if (ignore) ignored.Add(Pair(layer1, layer2));
+            else ignored.Remove(Pair(layer1, layer2));
         }
+
+        static (int, int) Pair(int a, int b) => (Math.Min(a, b), Math.Max(a, b));
 
         internal static List<Collider2D> Colliders(int layerMask = ~0) =>
             Engine.Live<Collider2D>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
@@ -81,9 +83,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    int la = a.gameObject.layer, lb = b.gameObject.layer;
-                    if (Root(a) != Root(b) && !ignored.Contains((Math.Min(la, lb), Math.Max(la, lb))) && Overlap(a.bounds, b.bounds))
-                        now[(Math.Min(a.id, b.id), Math.Max(a.id, b.id))] = (a, b);
+                    if (Root(a) != Root(b) && !ignored.Contains(Pair(a.gameObject.layer, b.gameObject.layer)) && Overlap(a.bounds, b.bounds))
+                        now[Pair(a.id, b.id)] = (a, b);
                 }
             var before = contacts;
             contacts = now;
