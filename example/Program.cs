@@ -77,7 +77,11 @@ public static class Host
             case "click":
                 Button target = words.Length > 1 ? GameObject.Find(string.Join(" ", words.Skip(1)))?.GetComponent<Button>() : null;
                 if (target == null) output.WriteLine("no button named " + string.Join(" ", words.Skip(1)));
-                else target.onClick.Invoke();
+                else
+                {
+                    target.onClick.Invoke();
+                    Engine.Frame(FRAME);
+                }
                 break;
             case "show":
                 Show(output);
@@ -92,15 +96,17 @@ public static class Host
         }
     }
 
-    /// <summary>The screen as text: each active object that draws, with what it shows.</summary>
+    /// <summary>The screen as text: where the main camera looks, then each active object that draws, with what it shows.</summary>
     public static void Show(TextWriter output)
     {
+        Camera camera = Camera.main;
+        if (camera) output.WriteLine(camera.gameObject.name + " " + (Vector2)camera.transform.position);
         foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
         {
             string line = c.gameObject.name + " " + (Vector2)c.transform.position;
             float alpha;
             if (c is SpriteRenderer s && s.enabled)
-                (line, alpha) = (line + (s.sprite ? " sprite " + s.sprite.name : ""), s.color.a);
+                (line, alpha) = (line + (s.sprite ? " sprite " + s.sprite.name : "") + Tint(s.color) + Turn(s.transform.rotation), s.color.a);
             else if (c is Graphic g && g.enabled && g.GetComponentInParent<Canvas>().enabled)
             {
                 alpha = g.color.a * g.canvasRenderer.GetAlpha() * (g.GetComponentInParent<CanvasGroup>()?.alpha ?? 1f);
@@ -114,4 +120,12 @@ public static class Host
             output.WriteLine(line + (alpha < 1 ? " alpha " + alpha.ToString("0.00", CultureInfo.InvariantCulture) : ""));
         }
     }
+
+    /// <summary>A sprite's colour where it isn't white; alpha is shown apart.</summary>
+    static string Tint(Color c) => c.r == 1 && c.g == 1 && c.b == 1 ? ""
+        : string.Format(CultureInfo.InvariantCulture, " color ({0:0.00}, {1:0.00}, {2:0.00})", c.r, c.g, c.b);
+
+    /// <summary>The z rotation in degrees, 0 to 360, where it isn't 0: the scripts turn sprites about z alone.</summary>
+    static string Turn(Quaternion q) => Math.Abs(q.z) < 1e-4f ? ""
+        : " rotation " + ((2 * Math.Atan2(q.z, q.w) * Mathf.Rad2Deg + 360) % 360).ToString("0.0", CultureInfo.InvariantCulture);
 }

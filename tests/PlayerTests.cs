@@ -70,7 +70,8 @@ public class PlayerTests
         Do("click HeroButton", "wait 1");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("Available Points: 3", Text("txt_points"));
-        Do("click AddAttack", "click AddLife", "click AddEnergy");
+        // Each click lets a frame pass, so the buttons are gone once the last point is spent.
+        Assert.Equal("no button named AddAttack\n", Do("click AddAttack", "click AddLife", "click AddEnergy", "click AddAttack").Replace("\r", ""));
         Assert.Equal("Attack: 2", Text("txt_attack"));
         Assert.Equal("60/120", Text("HealthText"));
         Assert.Equal("110/110", Text("EnergyText"));

@@ -2,7 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -31,15 +35,35 @@ namespace UnityEngine
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
-    /// <summary>Kept in memory for the run.</summary>
+    /// <summary>Kept on disk between runs: one file in the user's application data folder, named for the
+    /// running program, read at first use and written whenever a value is set.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-        public static string GetString(string key) => prefs.TryGetValue(key, out object v) && v is string s ? s : "";
-        public static int GetInt(string key) => prefs.TryGetValue(key, out object v) && v is int i ? i : 0;
-        public static void SetString(string key, string value) => prefs[key] = value;
-        public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void DeleteAll() => prefs.Clear();
+        static readonly string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create),
+            (Assembly.GetEntryAssembly()?.GetName().Name ?? "Unity") + ".prefs");
+        static Dictionary<string, object> prefs;
+
+        static Dictionary<string, object> Prefs => prefs ??= File.Exists(file)
+            ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
+                .ToDictionary(p => p.Key, p => p.Value.ValueKind == JsonValueKind.Number ? (object)p.Value.GetInt32() : p.Value.GetString())
+            : new Dictionary<string, object>();
+
+        static void Set(string key, object value)
+        {
+            Prefs[key] = value;
+            File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+        }
+
+        public static string GetString(string key) => Prefs.TryGetValue(key, out object v) && v is string s ? s : "";
+        public static int GetInt(string key) => Prefs.TryGetValue(key, out object v) && v is int i ? i : 0;
+        public static void SetString(string key, string value) => Set(key, value);
+        public static void SetInt(string key, int value) => Set(key, value);
+
+        public static void DeleteAll()
+        {
+            prefs = new Dictionary<string, object>();
+            File.WriteAllText(file, "{}");
+        }
     }
 
     public enum SystemLanguage { English, Portuguese, Spanish, French, German, Unknown }
