@@ -12,6 +12,7 @@ public class EnemyMeleeAttack : MonoBehaviour, EnemyAttack
     public AudioClip soundAttack;
 
     private bool attacking = false;
+    private bool coolingDown = false;
     private int level;
     private Animator animator;
     private AttackRange attackRange;
@@ -40,20 +41,23 @@ public class EnemyMeleeAttack : MonoBehaviour, EnemyAttack
     }
 
     IEnumerator Attack() {
-        if (!attacking) {
-            // Rolled on every attempt. It triggers the special move with probability equal to
+        if (!attacking && !coolingDown) {
+            coolingDown = true;
+            // Rolled once per cooldown. It triggers the special move with probability equal to
             // GetChance, even when the player is out of range.
             float rnd = Random.Range(0f, 1f);
             if (specialAttack != null && rnd >= 1f - specialAttack.GetChance()) {
                 specialAttack.Execute();
             }
             if (attackRange.playerInRange) {
-                // The attacking flag is cleared by OnAttackFinish, not by the cooldown wait below.
+                // The attacking flag is cleared by OnAttackFinish; the next attempt also waits
+                // for the cooldown below.
                 attacking = true;
                 animator.SetTrigger("attack");
                 attackTrigger.enabled = true;
             }
             yield return new WaitForSeconds(attackCooldown);
+            coolingDown = false;
         }
     }
 

@@ -15,6 +15,7 @@ public class PlayerHealth : MonoBehaviour
     internal int maxHealth;
     internal int currentHealth;
     internal bool invincible;
+    internal bool hurtInvincible;
     internal bool dead;
     internal bool fieldActive;
     internal int fieldHits;
@@ -58,11 +59,14 @@ public class PlayerHealth : MonoBehaviour
     IEnumerator SetInvincible()
     {
         invincible = true;
+        hurtInvincible = true;
         spriteRenderer.color = new Color(1.0f, 1.0f, 1.0f, INVINCIBILITY_ALPHA);
 
         yield return new WaitForSeconds(INVINCIBILITY_TIME);
         spriteRenderer.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-        invincible = false;
+        hurtInvincible = false;
+        // A dash still under way keeps the player invincible until it ends.
+        invincible = playerMovement.isDashing;
     }
 
     public void TakeDamage(int amount)

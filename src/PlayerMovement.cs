@@ -121,7 +121,8 @@ public class PlayerMovement : MonoBehaviour
         speed = normalSpeed;
         animator.SetBool("dashing", false);
         Physics2D.IgnoreLayerCollision(PLAYER_LAYER, ENEMY_LAYER, false);
-        playerHealth.invincible = false;
+        // Invincibility from a hit still running outlasts the dash.
+        playerHealth.invincible = playerHealth.hurtInvincible;
         isDashing = false;
         // Ends the attack state that Dash set, turning off the hit collider and resetting the
         // multiplier.

@@ -115,6 +115,18 @@ public class EnemyTests
         Assert.Equal((10, 1f, 1.5f), (attack.attackPower, attack.attackCooldown, movement.speed));
         Assert.Equal(Color.white, Enemies[0].GetComponent<SpriteRenderer>().color);
 
+        // An awake enemy out of reach rolls for its special once an attack cooldown, not each frame.
+        IntoGame(12);
+        EnragedMode rage = Enemies[0].GetComponent<EnragedMode>();
+        (rage.chance, rage.duration, rage.coolDown) = (1, 0.2f, 0);
+        Enemies[0].GetComponent<EnemyMovement>().awake = true;
+        Do("wait 0.1");
+        Assert.Equal(new Color(1, 0.5f, 0.5f, 1), Enemies[0].GetComponent<SpriteRenderer>().color);
+        Do("wait 0.2");
+        Assert.Equal(Color.white, Enemies[0].GetComponent<SpriteRenderer>().color);
+        Do("wait 0.25");
+        Assert.Equal(new Color(1, 0.5f, 0.5f, 1), Enemies[0].GetComponent<SpriteRenderer>().color);
+
         IntoGame(1);
         StealthMode stealth = Enemies[0].GetComponent<StealthMode>();
         stealth.Execute();

@@ -18,11 +18,13 @@ static class Play
         Do("key 0 0", "release");
     }
 
-    /// <summary>Into the first floor, the pod door open.</summary>
+    /// <summary>Into the first floor, the pod door open; its enemies drop loot only where a test
+    /// sets their chance, so no power-up's pop-up pauses a fight.</summary>
     public static void IntoGame(int seed = 1)
     {
         Menu(seed);
         Do("click StartGame", "wait 3.1");
+        foreach (LootTable table in Object.FindObjectsOfType<LootTable>()) table.enemyDropChance = 0;
     }
 
     public static string Do(params string[] commands)

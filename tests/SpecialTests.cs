@@ -53,6 +53,7 @@ public class SpecialTests
         IntoGame();
         Hold(2);
         EnemyHealth enemy = Enemies.OrderBy(e => Vector3.Distance(At(e), At(Player.transform))).First();
+        enemy.GetComponent<EnemyMeleeAttack>().enabled = false;
         WalkTo(At(enemy) - new Vector2(3.3f, 0), 0.1f);
         Do("key 1 0", "wait 0.02", "key 0 0");
         Vector2 start = At(Player.transform);
@@ -63,6 +64,17 @@ public class SpecialTests
         Assert.Equal(2.7f, At(Player.transform).x - start.x, 1);
         Assert.Equal("68/100", Health(enemy));
         Assert.InRange(Energy, 80, 82);
+        Assert.False(Player.GetComponent<PlayerHealth>().invincible);
+
+        // A hit's invincibility outlasts a dash inside it, and lasts to the end of a dash begun
+        // just before it runs out.
+        Do("wait 0.2");
+        Player.SendMessage("TakeDamage", 10);
+        Do("special", "wait 0.5");
+        Assert.True(Player.GetComponent<PlayerHealth>().invincible);
+        Do("wait 0.8", "special", "wait 0.25");
+        Assert.True(Player.GetComponent<PlayerHealth>().invincible);
+        Do("wait 0.1");
         Assert.False(Player.GetComponent<PlayerHealth>().invincible);
     }
 
