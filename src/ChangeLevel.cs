@@ -103,10 +103,10 @@ public class ChangeLevel : MonoBehaviour
     {
         dungeonDoorFade.SetActive(false);
         dungeonDoor.SetActive(true);
+        GetComponent<AudioSource>().PlayOneShot(soundDoorClose);
 
         for (int i = 0; i < dustAnimator.Length; ++i)
         {
-            GetComponent<AudioSource>().PlayOneShot(soundDoorClose);
             dustAnimator[i].SetTrigger("Dust");
         }
     }

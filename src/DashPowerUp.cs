@@ -31,6 +31,8 @@ public class DashPowerUp : MonoBehaviour
             {
                 GetComponentsInChildren<Renderer>()[i].enabled = false;
             }
+            // The collider goes too, so the item is not taken again before it is destroyed.
+            GetComponent<Collider2D>().enabled = false;
 
             // An empty pref means the explanation popup was never shown; it is shown once and the
             // game is paused with timeScale 0.

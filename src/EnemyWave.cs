@@ -116,8 +116,10 @@ public class EnemyWave : MonoBehaviour
         PlayerPrefs.SetInt("Wave Count", waveCount);
 
         waveCount++;
-        // Reset so Update enables the door collider again when this new wave is cleared.
+        // Reset so Update enables the door collider and shows the dialog again when this new wave
+        // is cleared.
         doorColliderFlag = false;
+        showText = true;
     }
 
     /// <summary>

@@ -66,6 +66,9 @@ public class GameManager : MonoBehaviour
 
     public void StopTime(float time)
     {
+        // A stop already running is replaced, so its end cannot cut this one short.
+        StopAllCoroutines();
+        CancelInvoke();
         StartCoroutine(StopTimeCoroutine(time));
     }
 

@@ -30,6 +30,8 @@ public class HealthPotion : MonoBehaviour
                 {
                     GetComponentsInChildren<Renderer>()[i].enabled = false;
                 }
+                // The collider goes too, so the item is not taken again before it is destroyed.
+                GetComponent<Collider2D>().enabled = false;
                 GetComponent<AudioSource>().PlayOneShot(aClip, 1.0F);
                 Destroy(gameObject, aClip.length);
             }

@@ -30,6 +30,8 @@ public class StopTimePowerUp : MonoBehaviour
             {
                 GetComponentsInChildren<Renderer>()[i].enabled = false;
             }
+            // The collider goes too, so the item is not taken again before it is destroyed.
+            GetComponent<Collider2D>().enabled = false;
 
             // An empty pref means the explanation popup was never shown; it is shown once, pausing
             // the game with timeScale 0.

@@ -181,6 +181,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(c => c.routine == routine);
 
+        public void StopAllCoroutines() => Engine.StopRoutines(c => c.owner == this);
+
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, next = Time.now + time, rate = repeatRate });
 
