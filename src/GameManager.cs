@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour
     private void Awake()
     {
         // Keeps the phone screen from dimming during touch play.
-        Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         player = GameObject.Find("Player");
         gameOver = GameObject.Find("GameOver");
         // Objects are looked up while still active, then hidden; GameObject.Find cannot locate

@@ -12,8 +12,7 @@ public class IntroScreen : MonoBehaviour
     private void Awake()
     {
 
-        // -1 is Unity's SleepTimeout.NeverSleep, keeping the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         objFade = GameObject.Find("fade_img");
         fadeImage = GameObject.Find("fade_img").GetComponent<Image>();
