@@ -27,8 +27,8 @@ public class OffScreenIndicator : MonoBehaviour {
             return;
         }
 
-        Vector2 camPos = (Vector2)cam.transform.position;
-        Vector2 enemyPos = (Vector2)transform.position;
+        Vector2 camPos = cam.transform.position;
+        Vector2 enemyPos = transform.position;
 
         float enemyCamDistY = enemyPos.y - camPos.y;
         float enemyCamDistX = enemyPos.x - camPos.x;

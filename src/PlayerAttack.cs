@@ -55,7 +55,7 @@ public class PlayerAttack : MonoBehaviour
     {
         // The energy fraction is kept across the max change, so a half-full bar stays half full
         // after an upgrade.
-        float energyRatio = (float)currentEnergy / maxEnergy;
+        float energyRatio = currentEnergy / maxEnergy;
         maxEnergy = Mathf.RoundToInt(baseEnergy + baseEnergy * (FindObjectOfType<AttributesMenu>().GetEnergy() - 1) * 0.1f);
         // Regen grows 20% of base per energy point above 1, twice the rate of the max energy
         // growth.
