@@ -15,7 +15,7 @@ public class AttributesMenu : MonoBehaviour {
     private int playerLife;
     private int playerEnergy;
     private int availablePoints;
-    private int s = 1;
+    private int blinkDirection = 1;
     public Sprite heroBtnSprite;
     private GameObject heroButtonBlink;
 
@@ -76,13 +76,13 @@ public class AttributesMenu : MonoBehaviour {
             // Alpha pulses between 0 and 0.3 at 0.5 per second, about 0.6s each way.
             if (c.a <= 0.0f)
             {
-                s = 1;
+                blinkDirection = 1;
             }
             else if (c.a >= 0.3f)
             {
-                s = -1;
+                blinkDirection = -1;
             }
-            c.a = c.a + (Time.deltaTime / 2 * s);
+            c.a = c.a + (Time.deltaTime / 2 * blinkDirection);
             img.color = c;
 
             // Attribute buttons are only visible while there are points to spend.

@@ -111,16 +111,16 @@ public class ChangeLevel : MonoBehaviour
         }
     }
 
-    private void PlayerStairs(float v, int v2)
+    private void PlayerStairs(float facingY, int downward)
     {
         // Moves at 0.18 units per second toward a point 10 units away. The target is only a
         // direction; the move ends when the transition flags clear.
         player.transform.position = Vector2.MoveTowards(player.transform.position,
-            new Vector2(player.transform.position.x, player.transform.position.y - 10 * v2),
+            new Vector2(player.transform.position.x, player.transform.position.y - 10 * downward),
             0.18f * Time.deltaTime);
         animator.SetBool("walking", true);
         animator.SetFloat("x", 0f);
-        animator.SetFloat("y", v);
+        animator.SetFloat("y", facingY);
     }
 
     private void FadeIn()

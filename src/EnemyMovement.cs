@@ -59,10 +59,10 @@ public class EnemyMovement : MonoBehaviour {
     }
 
     void FixedUpdate() {
-        Vector2 losDistance = (player.transform.position - boxCollider.bounds.center).normalized;
+        Vector2 losDirection = (player.transform.position - boxCollider.bounds.center).normalized;
         // Casts a 0.25-radius circle up to 3 units toward the player on the Obstacle layer. Only
         // hits tagged Wall count as blocked sight.
-        RaycastHit2D hit = Physics2D.CircleCast(boxCollider.bounds.center, 0.25f, losDistance, 3f, LayerMask.GetMask("Obstacle"));
+        RaycastHit2D hit = Physics2D.CircleCast(boxCollider.bounds.center, 0.25f, losDirection, 3f, LayerMask.GetMask("Obstacle"));
         if (hit.collider != null && hit.collider.tag == "Wall") {
             blockedLOS = true;
         } else {
