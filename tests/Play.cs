@@ -63,6 +63,22 @@ static class Play
         }
     }
 
+    /// <summary>Drops the power-up of that loot index right of the player and walks onto it.</summary>
+    public static void PickUp(int item)
+    {
+        Object.Instantiate(Enemies[0].GetComponent<LootTable>().items[item], At(Player.transform) + new Vector2(1.2f, 0), Quaternion.identity);
+        Do("key 1 0", "wait 0.2", "key 0 0");
+    }
+
+    /// <summary>Picks the power-up up and closes its pop-up.</summary>
+    public static void Hold(int item)
+    {
+        PickUp(item);
+        Do("click Close", "wait 0.6");
+    }
+
+    public static int Energy => int.Parse(Text("EnergyText").Split('/')[0]);
+
     public static void KillAll()
     {
         foreach (EnemyHealth enemy in Enemies) Fight(enemy);

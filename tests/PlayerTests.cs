@@ -109,7 +109,7 @@ public class PlayerTests
 
         Player.GetComponent<PlayerAttack>().currentEnergy = 50;
         Do("key -1 0", "wait 1.2", "key 0 0");
-        Assert.InRange(int.Parse(Text("EnergyText").Split('/')[0]), 83, 90);
+        Assert.InRange(Energy, 83, 90);
         Do("wait 0.5");
         Assert.Null(Find("EnergyPotion(Clone)"));
     }

@@ -27,8 +27,7 @@ public class RuleTests
     public void SpecialWaitsForEnergyAndItsCooldown()
     {
         IntoGame(3);
-        Object.Instantiate(Enemies[0].GetComponent<LootTable>().items[3], new Vector2(1.2f, -10), Quaternion.identity);
-        Do("key 1 0", "wait 0.2", "key 0 0", "click Close", "wait 0.1");
+        Hold(3);
         PlayerAttack attack = Player.GetComponent<PlayerAttack>();
         attack.currentEnergy = 25;
         Do("special", "wait 0.1");
@@ -37,7 +36,7 @@ public class RuleTests
         attack.currentEnergy = 100;
         Do("special", "wait 0.1", "special", "wait 0.1");
         Assert.Single(Object.FindObjectsOfType<SpriteRenderer>(), r => r.name == "AfterQuake(Clone)");
-        Assert.InRange(int.Parse(Text("EnergyText").Split('/')[0]), 70, 72);
+        Assert.InRange(Energy, 70, 72);
         Do("wait 3", "special", "wait 0.1");
         Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Count(r => r.name == "AfterQuake(Clone)"));
     }

@@ -6,21 +6,6 @@ using static Play;
 
 public class SpecialTests
 {
-    /// <summary>Drops the power-up of that loot index right of the player and walks onto it.</summary>
-    static void PickUp(int item)
-    {
-        Object.Instantiate(Enemies[0].GetComponent<LootTable>().items[item], At(Player.transform) + new Vector2(1.2f, 0), Quaternion.identity);
-        Do("key 1 0", "wait 0.2", "key 0 0");
-    }
-
-    static void Hold(int item)
-    {
-        PickUp(item);
-        Do("click Close", "wait 0.6");
-    }
-
-    static int Energy => int.Parse(Text("EnergyText").Split('/')[0]);
-
     [Fact]
     public void PowerUpShowsItsIconAndReplacesTheSpecialAndExplainsItselfOnceWhilePaused()
     {
